@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
             else {
                 EnableLargeText("game-site.example", 1);
                 score += 1;
-                UpdateWarningText();
+                UpdateText();
             }
         }
 
