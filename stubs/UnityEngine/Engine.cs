@@ -48,7 +48,10 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (!Overlap(a, b) || !now.Add((a, b)) || touching.Contains((a, b)))
+                    if (!Overlap(a, b))
+                        continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b)))
                         continue;
                     if (a.isTrigger || b.isTrigger)
                     {
