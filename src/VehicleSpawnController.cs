@@ -35,6 +35,8 @@ public class VehicleSpawnController : MonoBehaviour
     [Header("Properties")]
     public float setTimer;
     public float setSpeed;
+    // The spawn interval shrinks with each spawn but never below this, in seconds.
+    public float minTimer = 0.25f;
     [Header("DONUT Change")]
     [SerializeField]
     public float timer;
@@ -96,12 +98,11 @@ public class VehicleSpawnController : MonoBehaviour
             if(timer <= 0f)
             {
                 // Each spawn makes later vehicles 0.7 faster and shortens the interval by 0.015
-                // seconds; with an interval of 1 second it reaches zero after about 67 spawns,
-                // after which a vehicle spawns every fixed step.
+                // seconds, down to minTimer.
                 SpawnVehicle();
                 timer = defaultTimer;
                 speed += 0.7f;
-                defaultTimer -= 0.015f;
+                defaultTimer = System.Math.Max(defaultTimer - 0.015f, minTimer);
             }
         }
     }

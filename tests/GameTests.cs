@@ -65,6 +65,9 @@ public class GameTests
         Assert.Equal(spawn.z, vehicle.transform.position.z, 3);
         Run(50);
         Assert.Equal(20.7f, RoadScene.With<VehicleController>()[1].GetComponent<VehicleController>().speed, 3);
+        scene.vehicleSpawner.defaultTimer = 0.26f;
+        Run(50);
+        Assert.Equal(scene.vehicleSpawner.minTimer, scene.vehicleSpawner.defaultTimer);
     }
 
     [Fact]
