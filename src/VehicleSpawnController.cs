@@ -116,7 +116,7 @@ public class VehicleSpawnController : MonoBehaviour
 
         pos = spawns[random];
 
-        GameObject car = Instantiate(obj) as GameObject;
+        GameObject car = Instantiate(obj);
         // Y is forced to 1 so all vehicles sit at the same height whatever the spawn point says.
         car.transform.position = new Vector3(pos.x, 1, pos.z);
         car.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
