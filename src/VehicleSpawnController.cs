@@ -110,11 +110,10 @@ public class VehicleSpawnController : MonoBehaviour
     public void SpawnVehicle()
     {
         GameObject obj = allVehicles[Random.Range(0, allVehicles.Count)];
-        Vector3 pos = new Vector3(130, 3, -8);
         // Picks one of three lanes; the spawns array needs exactly three positions.
         int random = Random.Range(0, 3);
 
-        pos = spawns[random];
+        Vector3 pos = spawns[random];
 
         GameObject car = Instantiate(obj);
         // Y is forced to 1 so all vehicles sit at the same height whatever the spawn point says.
