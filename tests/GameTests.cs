@@ -1,4 +1,4 @@
-// One test a job of the game, each on a fresh road scene from the example, stepped frame by frame. The
+// One test a feature of the game, each on a fresh road scene from the example, stepped frame by frame. The
 // tests share the engine's scene, so they stay in this one class, which xunit runs one test at a time.
 using System;
 using System.IO;
